@@ -29,8 +29,8 @@ public class BonusScene : MonoBehaviour {
         }
         gold.text = number.ToString();
 
-        // The check is for exact equality, so it is true for only one value of number.
-        if (number == bonus)
+        // Once number reaches the bonus, the text stays on "Termino".
+        if (number >= bonus)
         {
             Finished();
         }

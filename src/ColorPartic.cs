@@ -17,6 +17,14 @@ public class ColorPartic : MonoBehaviour {
 
         renitems = new Renderer[items.Length];
         matitems = new Material[items.Length];
+        // When worldcolor is set, the shared world colour from MasterSpawn replaces the colour set
+        // in the inspector.
+        if (worldcolor)
+        {
+            spawn = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<MasterSpawn>();
+
+            colchan = spawn.wcolor;
+        }
 
         Cheng();
     }

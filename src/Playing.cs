@@ -47,9 +47,11 @@ public class Playing : MonoBehaviour {
         if (g == 1) {
             imagsound.GetComponent<Toggle>().isOn = true;
             tomAudio.enabled = true;
+            soni = true;
         }
         if (g == 0) {
             tomAudio.enabled = false;
+            soni = false;
             imagsound.GetComponent<Toggle>().isOn = false;
         }
 
