@@ -185,17 +185,16 @@ public static class Program
 
     static void Show(string step, object value) { Console.WriteLine("{0,-24} {1}", step, value); }
 
+    static string Rgb(Color c) { return c.r + "," + c.g + "," + c.b; }
+
     public static void Main()
     {
         PlayerPrefs.SetInt("Sound", 1);
         TankScene t = new TankScene();
         Host.Frame(0.25f);
-        Color c = t.colors.cuerpo.GetComponent<Renderer>().material.color;
-        Show("Tank colour", c.r + "," + c.g + "," + c.b);
-        c = t.item.GetComponent<Renderer>().material.color;
-        Show("Item colour", c.r + "," + c.g + "," + c.b);
-        c = t.sparks.GetComponent<Renderer>().material.GetColor("_TintColor");
-        Show("Particle tint", c.r + "," + c.g + "," + c.b);
+        Show("Tank colour", Rgb(t.colors.cuerpo.GetComponent<Renderer>().material.color));
+        Show("Item colour", Rgb(t.item.GetComponent<Renderer>().material.color));
+        Show("Particle tint", Rgb(t.sparks.GetComponent<Renderer>().material.GetColor("_TintColor")));
         Show("Enemies", t.spawn.numEnemys);
         Show("Menu music playing", t.home.tomAudio.isPlaying);
 
