@@ -40,30 +40,30 @@ public class Playing : MonoBehaviour {
             naipe[azar].transform.position = tempo.transform.position;
 
         }
-        int g = PlayerPrefs.GetInt("Sound", 1);
+        int sound = PlayerPrefs.GetInt("Sound", 1);
         tomAudio = GetComponent<AudioSource>();
         estado = "push1";
         // A stored value other than 0 or 1 leaves the audio source and toggle as they are.
-        if (g == 1) {
+        if (sound == 1) {
             imagsound.GetComponent<Toggle>().isOn = true;
             tomAudio.enabled = true;
             soni = true;
         }
-        if (g == 0) {
+        if (sound == 0) {
             tomAudio.enabled = false;
             soni = false;
             imagsound.GetComponent<Toggle>().isOn = false;
         }
 
-        int h = PlayerPrefs.GetInt("Difi", 1);
+        int difi = PlayerPrefs.GetInt("Difi", 1);
         // Any other difficulty value keeps the 2-second default.
-        if (h == 1) {
+        if (difi == 1) {
             timopen = 2.0f;
         }
-        if (h == 2) {
+        if (difi == 2) {
             timopen = 1.0f;
         }
-        if (h == 3) {
+        if (difi == 3) {
             timopen = 0.5f;
         }
 
@@ -183,10 +183,10 @@ public class Playing : MonoBehaviour {
     }
     public void LoadNext() {
         Scene es = SceneManager.GetActiveScene();
-        int test = PlayerPrefs.GetInt("Level", 1);
+        int level = PlayerPrefs.GetInt("Level", 1);
 
         // Level only grows: finishing build index 3 stores 4 unless a higher value is saved.
-        if (es.buildIndex + 1 > test) {
+        if (es.buildIndex + 1 > level) {
             PlayerPrefs.SetInt("Level", es.buildIndex + 1);
         }
         if (relo) {
