@@ -183,7 +183,7 @@ public static class Program
 {
     static float Degrees(float axis, float w) { return (float)(2 * Math.Atan2(axis, w) * 180 / Math.PI); }
 
-    static void Show(string step, object value) { Console.WriteLine("{0,-24} {1}", step, value); }
+    static void Show(string label, object value) { Console.WriteLine("{0,-24} {1}", label, value); }
 
     static string Rgb(Color c) { return c.r + "," + c.g + "," + c.b; }
 
